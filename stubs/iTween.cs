@@ -3,12 +3,10 @@
 // Each tween is a component on its object, run by the frame loop as iTween's own are.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	static readonly List<iTween> running = new List<iTween>();
 	Hashtable args;
 	bool scale;
 	bool begun;
@@ -43,11 +41,15 @@ public class iTween : MonoBehaviour
 
 	public static void StopByName(string name)
 	{
-		foreach (iTween tween in running.ToArray())
+		foreach (GameObject o in Host.objects)
 		{
-			if (name.Equals(tween.args["name"]))
+			foreach (Component component in o.components)
 			{
-				tween.Stop();
+				iTween tween = component as iTween;
+				if (tween != null && name.Equals(tween.args["name"]))
+				{
+					tween.enabled = false;
+				}
 			}
 		}
 	}
@@ -58,7 +60,6 @@ public class iTween : MonoBehaviour
 		tween.args = args;
 		tween.scale = scale;
 		tween.startTime = Time.time;
-		running.Add(tween);
 	}
 
 	float Get(string key, float missing)
@@ -97,17 +98,11 @@ public class iTween : MonoBehaviour
 		}
 		if (elapsed >= time)
 		{
-			Stop();
+			enabled = false;
 			if (args.Contains("oncomplete"))
 			{
 				gameObject.SendMessage((string)args["oncomplete"]);
 			}
 		}
-	}
-
-	void Stop()
-	{
-		enabled = false;
-		running.Remove(this);
 	}
 }
