@@ -77,6 +77,7 @@ public class JobTests
 		Assert.Contains("Time:349s | torque 0 brake 10 steer 0 | lights | camera god | door shut | off 0/4 | tip none | paused", Do("click Pause", "wait 2"));
 		Assert.Contains("Time:348s", Do("click Pause", "wait 1"));
 		Assert.Contains("playing", Do("wait 0"));
+		Assert.Contains("playing", Do("click Pause", "click Pause", "wait 1"));
 	}
 
 	[Fact]
