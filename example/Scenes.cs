@@ -69,8 +69,8 @@ public static class Scenes
 		main.Timetext = Add<tk2dTextMesh>("TimeText");
 		main.gasButton = Add<tk2dButton>("Gas");
 		With<tk2dSprite>(main.gasButton);
-		main.breakeButton = Add<tk2dButton>("Brake");
-		With<tk2dSprite>(main.breakeButton);
+		main.brakeButton = Add<tk2dButton>("Brake");
+		With<tk2dSprite>(main.brakeButton);
 		main.TierodButton = Add<tk2dUIToggleButton>("Gear");
 		main.TierodButton.onStateGO = Add<tk2dSprite>("Forward").gameObject;
 		main.TierodButton.offStateGO = Add<tk2dSprite>("Reverse").gameObject;
@@ -128,7 +128,7 @@ public static class Scenes
 		car.wbr = Part<WheelCollider>("WheelBR", car);
 		car.maxMoto = 50;
 		car.maxSteer = 30;
-		car.carBreakToque = 10;
+		car.carBrakeTorque = 10;
 		car.motoSound = With<AudioSource>(car);
 		// three get off at StopA, one at StopB
 		car.students = new GameObject[] { Tagged("Student1", "Student", 100, 0), Tagged("Student2", "Student", 100, 0), Tagged("Student3", "Student", 100, 0), Tagged("Student4", "Student", 200, 0) };

@@ -17,8 +17,8 @@ public class Car : MonoBehaviour {
 	public float maxSteer;
 	public AudioSource motoSound;
 	
-	public float carBreakToque;
-	public float nowCarBreakToque;
+	public float carBrakeTorque;
+	public float nowCarBrakeTorque;
 	
 	// each student stands at the stop where he gets off, hidden while on board
 	public GameObject[] students;
@@ -40,7 +40,7 @@ public class Car : MonoBehaviour {
 	void Awake()
 	{
 		instance = this;
-		nowCarBreakToque = carBreakToque;
+		nowCarBrakeTorque = carBrakeTorque;
 	}
 	
 	void Update () {

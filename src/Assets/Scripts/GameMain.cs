@@ -6,7 +6,7 @@ public class GameMain : MonoBehaviour {
 	public tk2dTextMesh Timetext;
 	
 	public tk2dButton gasButton;
-	public tk2dButton breakeButton;
+	public tk2dButton brakeButton;
 	
 	public tk2dUIToggleButton TierodButton;
 	public tk2dUIToggleButton changeViewButton;
@@ -68,8 +68,8 @@ public class GameMain : MonoBehaviour {
 		gasButton.ButtonUpEvent+=OnGasUp;
 		gasButton.ButtonDownEvent+=OnGasDown;
 		
-		breakeButton.ButtonUpEvent+=OnBreakUp;
-		breakeButton.ButtonDownEvent+=OnBreakDown;
+		brakeButton.ButtonUpEvent+=OnBrakeUp;
+		brakeButton.ButtonDownEvent+=OnBrakeDown;
 	
 		changeViewButton.OnToggle +=ChangeView;
 		
@@ -81,7 +81,7 @@ public class GameMain : MonoBehaviour {
 		
 		// set init color
 		gasButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
-		breakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
+		brakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
 		TierodButton.offStateGO.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 		TierodButton.onStateGO.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 		
@@ -176,15 +176,15 @@ public class GameMain : MonoBehaviour {
 		
 	}
 	
-	void OnBreakDown(tk2dButton soure)
+	void OnBrakeDown(tk2dButton soure)
 	{
-		carTarget.nowCarBreakToque = 100;
-		breakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,1);
+		carTarget.nowCarBrakeTorque = 100;
+		brakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,1);
 	}
-	void OnBreakUp(tk2dButton soure)
+	void OnBrakeUp(tk2dButton soure)
 	{
-		carTarget.nowCarBreakToque = carTarget.carBreakToque;
-		breakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
+		carTarget.nowCarBrakeTorque = carTarget.carBrakeTorque;
+		brakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
 	}
 	
 	// Update is called once per frame
@@ -231,7 +231,7 @@ public class GameMain : MonoBehaviour {
 		
 		if (carTarget.leftLight!=null)
 		{
-			if (carTarget.nowCarBreakToque ==100)
+			if (carTarget.nowCarBrakeTorque ==100)
 			{
 				carTarget.rightLight.gameObject.SetActive(true) ;
 				carTarget.leftLight.gameObject.SetActive(true) ;
@@ -267,10 +267,10 @@ public class GameMain : MonoBehaviour {
 			{
 	
 				
-				carTarget.wfl.brakeTorque = carTarget.nowCarBreakToque;
-				carTarget.wfr.brakeTorque = carTarget.nowCarBreakToque;
-				carTarget.wbl.brakeTorque = carTarget.nowCarBreakToque;
-				carTarget.wbr.brakeTorque = carTarget.nowCarBreakToque;
+				carTarget.wfl.brakeTorque = carTarget.nowCarBrakeTorque;
+				carTarget.wfr.brakeTorque = carTarget.nowCarBrakeTorque;
+				carTarget.wbl.brakeTorque = carTarget.nowCarBrakeTorque;
+				carTarget.wbr.brakeTorque = carTarget.nowCarBrakeTorque;
 				if (carTarget.motoSound.pitch >0.5f)
 				{
 					carTarget.motoSound.pitch -= 0.01f;	
