@@ -10,7 +10,7 @@ public class JobTests
 	{
 		GameData.currentLevel = level;
 		GameData.isOnBgm = false;
-		GameData.isDebugVersioin = false;
+		GameData.isDebugVersion = false;
 		Program.Start(scene);
 		return Program.Status();
 	}
@@ -162,7 +162,7 @@ public class JobTests
 		Assert.Contains("win: 3 stars, grade kept 3", Win(40, "goto StopA", "click Door", "click Door", "goto StopB", "click Door", "click Door"));
 		Assert.Equal("Level: ChooseLevel", Do("click Next"));
 		Start(39);
-		GameData.isDebugVersioin = true;
+		GameData.isDebugVersion = true;
 		Assert.Contains("win: 0 stars, grade kept 0", Do("goto Finish", "wait 3"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("Level39", -1));
 		Assert.Contains("Level 39 | Time:349s", Do("click Reset"));

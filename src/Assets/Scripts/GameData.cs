@@ -18,14 +18,14 @@ public class GameData : MonoBehaviour {
 	static public bool isWin = false;
 	
 	static public int winGold = 20;
-	static public int winGilver = 10;
+	static public int winSilver = 10;
 	static public int winCopper = 5;
 	
 	static public int currentLevel = 21;
 	static public int totalLevel = 40;
 	
-	static public bool isDebugVersioin = false;
-	static public bool isEnglisgVersion = false;
+	static public bool isDebugVersion = false;
+	static public bool isEnglishVersion = false;
 	
 	
 	static public string[] gameOverMsg = new string[]{"You just bumped\ninto a passer-by.",

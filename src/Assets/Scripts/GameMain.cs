@@ -29,7 +29,7 @@ public class GameMain : MonoBehaviour {
 	public float time = 100f;
 	
 	public int winGold = 20;
-	public int winGilver = 10 ;
+	public int winSilver = 10 ;
 	public int winCopper = 5;
 	
 	public GameObject loadingPlayerPrefs;
@@ -53,7 +53,7 @@ public class GameMain : MonoBehaviour {
 			GameData.gameTime = 350;
 		}
 		GameData.winGold = winGold;
-		GameData.winGilver = winGilver;
+		GameData.winSilver = winSilver;
 		GameData.winCopper = winCopper;
 	}
 	// Use this for initialization

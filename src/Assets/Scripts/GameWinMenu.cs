@@ -48,7 +48,7 @@ public class GameWinMenu : MonoBehaviour {
 	
 	void SaveGrade(int grade=0)
 	{
-		if (GameData.isDebugVersioin)
+		if (GameData.isDebugVersion)
 		{
 			if (grade> PlayerPrefs.GetInt("DebugLevel"+GameData.currentLevel,-1))
 			{
