@@ -71,10 +71,10 @@ public static class Scenes
 		With<tk2dSprite>(main.gasButton);
 		main.brakeButton = Add<tk2dButton>("Brake");
 		With<tk2dSprite>(main.brakeButton);
-		main.TierodButton = Add<tk2dUIToggleButton>("Gear");
-		main.TierodButton.onStateGO = Add<tk2dSprite>("Forward").gameObject;
-		main.TierodButton.offStateGO = Add<tk2dSprite>("Reverse").gameObject;
-		main.TierodButton.IsOn = true;
+		main.gearButton = Add<tk2dUIToggleButton>("Gear");
+		main.gearButton.onStateGO = Add<tk2dSprite>("Forward").gameObject;
+		main.gearButton.offStateGO = Add<tk2dSprite>("Reverse").gameObject;
+		main.gearButton.IsOn = true;
 		main.changeViewButton = Toggle("View");
 		main.doorToggle = Toggle("Door");
 		With<AudioSource>(main.doorToggle);

@@ -8,7 +8,7 @@ public class GameMain : MonoBehaviour {
 	public tk2dButton gasButton;
 	public tk2dButton brakeButton;
 	
-	public tk2dUIToggleButton TierodButton;
+	public tk2dUIToggleButton gearButton;
 	public tk2dUIToggleButton changeViewButton;
 	public tk2dUIToggleButton doorToggle;
 	public FlashControl[] doorToggleSpriteFlash;
@@ -82,8 +82,8 @@ public class GameMain : MonoBehaviour {
 		// set init color
 		gasButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
 		brakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
-		TierodButton.offStateGO.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
-		TierodButton.onStateGO.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
+		gearButton.offStateGO.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
+		gearButton.onStateGO.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 		
 		godCamera.target = carTarget.gameObject;
 		godCamera.godPoint = carTarget.godPoint;
@@ -150,17 +150,17 @@ public class GameMain : MonoBehaviour {
 			godCamera.gameObject.active =true;
 		}
 	}
-	void OnGasDown(tk2dButton soure)
+	void OnGasDown(tk2dButton source)
 	{
 		gasButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,1);
-		int isTurnRight = 1;
+		int direction = 1;
 		
-		if (!TierodButton.IsOn)
+		if (!gearButton.IsOn)
 		{
-			isTurnRight = -1;
+			direction = -1;
 		}
-		carTarget.wfr.motorTorque =isTurnRight*  carTarget.maxMoto;
-		carTarget.wfl.motorTorque =isTurnRight*  carTarget.maxMoto;
+		carTarget.wfr.motorTorque =direction*  carTarget.maxMoto;
+		carTarget.wfl.motorTorque =direction*  carTarget.maxMoto;
 		if (!isMotoSoundPlaying)
 		{
 			carTarget.motoSound.Play();
@@ -168,7 +168,7 @@ public class GameMain : MonoBehaviour {
 		}
 		
 	}
-	void OnGasUp(tk2dButton soure)
+	void OnGasUp(tk2dButton source)
 	{
 		gasButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
 		carTarget.wfr.motorTorque = 0;
@@ -176,12 +176,12 @@ public class GameMain : MonoBehaviour {
 		
 	}
 	
-	void OnBrakeDown(tk2dButton soure)
+	void OnBrakeDown(tk2dButton source)
 	{
 		carTarget.nowCarBrakeTorque = 100;
 		brakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,1);
 	}
-	void OnBrakeUp(tk2dButton soure)
+	void OnBrakeUp(tk2dButton source)
 	{
 		carTarget.nowCarBrakeTorque = carTarget.carBrakeTorque;
 		brakeButton.GetComponent<tk2dSprite>().color =new  Color(1,1,1,0.6f);
