@@ -119,7 +119,7 @@ public static class Scenes
 		With<Rigidbody>(car);
 		car.godPoint = Obj("GodPoint", 0, -30).transform;
 		car.godPoint.parent = car.transform;
-		car.fistCamera = Part<Camera>("DriverCamera", car);
+		car.firstCamera = Part<Camera>("DriverCamera", car);
 		car.leftLight = Part<Light>("LeftLight", car);
 		car.rightLight = Part<Light>("RightLight", car);
 		car.wfl = Part<WheelCollider>("WheelFL", car);

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Car : MonoBehaviour {
 	
 	public Transform godPoint;
-	public Camera fistCamera;
+	public Camera firstCamera;
 	
 	public Light leftLight;
 	public Light rightLight;

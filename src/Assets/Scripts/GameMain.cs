@@ -20,7 +20,7 @@ public class GameMain : MonoBehaviour {
 	
 	public StopMenu stopMenu;
 	
-	public Camera fistCamera;
+	public Camera firstCamera;
 	public CameraFollow godCamera;
 	
 	public AudioSource bgmSound;
@@ -92,10 +92,10 @@ public class GameMain : MonoBehaviour {
 		godCamera.isGod = true;
 		godCamera.SetIn();
 		
-		fistCamera = carTarget.fistCamera;
+		firstCamera = carTarget.firstCamera;
 		
 		godCamera.enabled = true;
-		fistCamera.enabled = false;
+		firstCamera.enabled = false;
 		
 		
 		
@@ -138,15 +138,15 @@ public class GameMain : MonoBehaviour {
 		if (godCamera.enabled)
 		{
 			godCamera.enabled = false;
-			fistCamera.enabled =true;
-			fistCamera.gameObject.active=true;
+			firstCamera.enabled =true;
+			firstCamera.gameObject.active=true;
 			godCamera.gameObject.active =false;
 		}
 		else
 		{
 			godCamera.enabled =true;
-			fistCamera.enabled = false;
-			fistCamera.gameObject.active =false;
+			firstCamera.enabled = false;
+			firstCamera.gameObject.active =false;
 			godCamera.gameObject.active =true;
 		}
 	}
