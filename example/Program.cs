@@ -133,7 +133,7 @@ public static class Program
 		}
 		if (main.winMenu.activeSelf)
 		{
-			int stars = Array.FindAll(new GameObject[] { win.s1, win.s2, win.s3 }, s => s.transform.localScale.x > 0).Length;
+			int stars = Array.FindAll(new GameObject[] { win.star1, win.star2, win.star3 }, s => s.transform.localScale.x > 0).Length;
 			menu = "win: " + stars + " stars, grade kept " + PlayerPrefs.GetInt((GameData.isDebugVersion ? "DebugLevel" : "Level") + GameData.currentLevel, -1);
 		}
 		return "Level " + GameData.currentLevel + " | " + main.Timetext.shown

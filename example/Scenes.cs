@@ -95,15 +95,15 @@ public static class Scenes
 		over.chooseButton = Add<tk2dUIItem>("OverChoose");
 		over.retryButton = Add<tk2dUIItem>("Retry");
 		over.backButton = Add<tk2dUIItem>("OverBack");
-		over.textSprit = Add<tk2dSprite>("GameOverText");
+		over.textSprite = Add<tk2dSprite>("GameOverText");
 		over.gameOverSound = With<AudioSource>(over);
 		over.gameoverTip = Add<tk2dTextMesh>("GameOverTip");
 
 		GameWinMenu win = Add<GameWinMenu>("WinMenu");
-		win.s1 = Obj("Star1");
-		win.s2 = Obj("Star2");
-		win.s3 = Obj("Star3");
-		win.s1.transform.localScale = win.s2.transform.localScale = win.s3.transform.localScale = Vector3.zero;
+		win.star1 = Obj("Star1");
+		win.star2 = Obj("Star2");
+		win.star3 = Obj("Star3");
+		win.star1.transform.localScale = win.star2.transform.localScale = win.star3.transform.localScale = Vector3.zero;
 		win.nextButton = Add<tk2dUIItem>("Next");
 		win.backButton = Add<tk2dUIItem>("WinBack");
 		win.resetButton = Add<tk2dUIItem>("Reset");

@@ -7,7 +7,7 @@ public class GameOverMenu : MonoBehaviour {
 	public tk2dUIItem retryButton;
 	public tk2dUIItem backButton;
 	
-	public tk2dSprite textSprit;
+	public tk2dSprite textSprite;
 	
 	public AudioSource gameOverSound;
 	public bool isOn = false;
@@ -46,10 +46,10 @@ public class GameOverMenu : MonoBehaviour {
 		
 		transform.localScale = new Vector3(0,0,1) ;
 		
-		retryButton.OnClick  += OnReSet;
+		retryButton.OnClick  += OnReset;
 		
 	}
-	void OnReSet () {
+	void OnReset () {
 		GameData.InstantiateLoading();
 		
 		StartCoroutine(GameData.WaitAndLoadLevel(1.2f));

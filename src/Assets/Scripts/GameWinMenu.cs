@@ -1,9 +1,9 @@
 using UnityEngine;
 
 public class GameWinMenu : MonoBehaviour {
-	public GameObject s1;
-	public GameObject s2;
-	public GameObject s3;
+	public GameObject star1;
+	public GameObject star2;
+	public GameObject star3;
 	
 	public tk2dUIItem nextButton;
 	
@@ -41,7 +41,7 @@ public class GameWinMenu : MonoBehaviour {
 		Application.LoadLevel("ChooseLevel");
 	}
 	
-	void LoadStartSuiface()
+	void LoadStartSurface()
 	{
 		Application.LoadLevel("StartSurface");
 	}
@@ -69,14 +69,14 @@ public class GameWinMenu : MonoBehaviour {
 	void Start () {
 		gameObject.transform.parent = null;
 		
-		  resetButton.OnClick  += OnReset;; 
+		  resetButton.OnClick  += OnReset; 
 		 nextButton.OnClick  += OnNextLevel; 
 	 	
 		
 		Instantiate(Resources.Load("housead"));
-		 s1.transform.localScale = new Vector3(0,0,1);
-		 s2.transform.localScale = new Vector3(0,0,1);
-		 s3.transform.localScale = new Vector3(0,0,1);
+		 star1.transform.localScale = new Vector3(0,0,1);
+		 star2.transform.localScale = new Vector3(0,0,1);
+		 star3.transform.localScale = new Vector3(0,0,1);
 		
 		
 		nextButton.transform.localScale = new Vector3(0,0,1);
@@ -91,7 +91,7 @@ public class GameWinMenu : MonoBehaviour {
 			showtime = 2.4f;
 			darkCup.renderer.enabled = false;
 			
-			iTween.ScaleTo(s1.gameObject,
+			iTween.ScaleTo(star1.gameObject,
 				iTween.Hash(
 				"delay",.8f  ,
 				"time",.2f  ,
@@ -100,7 +100,7 @@ public class GameWinMenu : MonoBehaviour {
 				"EaseType","easeOutBack"));
 				
 				
-			iTween.ScaleTo(s2.gameObject,
+			iTween.ScaleTo(star2.gameObject,
 				iTween.Hash(
 				"delay",1.6f  ,
 				"time",.2f  ,
@@ -108,7 +108,7 @@ public class GameWinMenu : MonoBehaviour {
 				"y",1,
 				"EaseType","easeOutBack"));
 				
-			iTween.ScaleTo(s3.gameObject,
+			iTween.ScaleTo(star3.gameObject,
 				iTween.Hash(
 				"delay",2.4f  ,
 				"time",.2f  ,
@@ -144,7 +144,7 @@ public class GameWinMenu : MonoBehaviour {
 			showtime = 1.6f;
 			darkCup.renderer.enabled = false;
 			
-			iTween.ScaleTo(s1.gameObject,
+			iTween.ScaleTo(star1.gameObject,
 				iTween.Hash(
 				"delay",.8f  ,
 				"time",.2f  ,
@@ -153,7 +153,7 @@ public class GameWinMenu : MonoBehaviour {
 				"EaseType","easeOutBack"));
 				
 				
-			iTween.ScaleTo(s2.gameObject,
+			iTween.ScaleTo(star2.gameObject,
 				iTween.Hash(
 				"delay",1.6f  ,
 				"time",.2f  ,
@@ -182,7 +182,7 @@ public class GameWinMenu : MonoBehaviour {
 			darkCup.renderer.enabled = false;
 			
 			
-			iTween.ScaleTo(s1.gameObject,
+			iTween.ScaleTo(star1.gameObject,
 				iTween.Hash(
 				"delay",.8f  ,
 				"time",.2f  ,
