@@ -91,7 +91,7 @@ public class GameWinMenu : MonoBehaviour {
 			showtime = 2.4f;
 			darkCup.renderer.enabled = false;
 			
-			iTween.ScaleTo(star1.gameObject,
+			iTween.ScaleTo(star1,
 				iTween.Hash(
 				"delay",.8f  ,
 				"time",.2f  ,
@@ -100,7 +100,7 @@ public class GameWinMenu : MonoBehaviour {
 				"EaseType","easeOutBack"));
 				
 				
-			iTween.ScaleTo(star2.gameObject,
+			iTween.ScaleTo(star2,
 				iTween.Hash(
 				"delay",1.6f  ,
 				"time",.2f  ,
@@ -108,7 +108,7 @@ public class GameWinMenu : MonoBehaviour {
 				"y",1,
 				"EaseType","easeOutBack"));
 				
-			iTween.ScaleTo(star3.gameObject,
+			iTween.ScaleTo(star3,
 				iTween.Hash(
 				"delay",2.4f  ,
 				"time",.2f  ,
@@ -144,7 +144,7 @@ public class GameWinMenu : MonoBehaviour {
 			showtime = 1.6f;
 			darkCup.renderer.enabled = false;
 			
-			iTween.ScaleTo(star1.gameObject,
+			iTween.ScaleTo(star1,
 				iTween.Hash(
 				"delay",.8f  ,
 				"time",.2f  ,
@@ -153,7 +153,7 @@ public class GameWinMenu : MonoBehaviour {
 				"EaseType","easeOutBack"));
 				
 				
-			iTween.ScaleTo(star2.gameObject,
+			iTween.ScaleTo(star2,
 				iTween.Hash(
 				"delay",1.6f  ,
 				"time",.2f  ,
@@ -182,7 +182,7 @@ public class GameWinMenu : MonoBehaviour {
 			darkCup.renderer.enabled = false;
 			
 			
-			iTween.ScaleTo(star1.gameObject,
+			iTween.ScaleTo(star1,
 				iTween.Hash(
 				"delay",.8f  ,
 				"time",.2f  ,
