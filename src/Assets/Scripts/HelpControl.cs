@@ -95,14 +95,14 @@ public class HelpControl : MonoBehaviour {
 	
 	int GetCurrentPage()
 	{
-		float minbox = Mathf.Abs(helpPages[0].transform.position.x);
+		float minDistance = Mathf.Abs(helpPages[0].transform.position.x);
 		int shownPage =0 ;
 		for (int i=1;i<helpPages.Length;i++)
 		{
-			if (minbox >Mathf.Abs( helpPages[i].transform.position.x))
+			if (minDistance >Mathf.Abs( helpPages[i].transform.position.x))
 			{
 				shownPage = i ;
-				minbox =Mathf.Abs( helpPages[i].transform.position.x);
+				minDistance =Mathf.Abs( helpPages[i].transform.position.x);
 			}
 		}
 		return shownPage;

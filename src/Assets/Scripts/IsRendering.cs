@@ -24,7 +24,6 @@ public class IsRendering : MonoBehaviour {
 				{
 					inCameraView = true;
 					GameMain.GetInstance().OnShowTip(tipName);
-				    IsRendering script = GetComponent<IsRendering>();
 
 				}
 				} 
