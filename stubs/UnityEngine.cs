@@ -33,7 +33,6 @@ namespace UnityEngine
 			Host.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return isActive; } }
 		public bool active { get { return isActive; } set { SetActive(value); } }
 
